@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MalletPlayerScript : MonoBehaviour
+{
+    public bool canMove;
+    public Transform targetTr;
+}
