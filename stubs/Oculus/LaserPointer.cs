@@ -12,7 +12,7 @@ public class LaserPointer : MonoBehaviour
 
     public LaserBeamBehavior laserBeamBehavior;
     public Transform cursorRay;
-    public Vector3 start, dest, normal;
+    public Vector3 start, dest;
 
     public void SetCursorRay(Transform t)
     {
@@ -23,6 +23,5 @@ public class LaserPointer : MonoBehaviour
     {
         this.start = start;
         this.dest = dest;
-        this.normal = normal;
     }
 }
