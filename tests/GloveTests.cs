@@ -134,12 +134,14 @@ public class GloveTests : SceneTest
     {
         GrabMallet();
         Assert.Equal(scene.mallet.gameObject, scene.glove.inHand);
-        Assert.Equal(2, Candidates()[scene.mallet.GetComponent<OVRGrabbable>()]);
+        Assert.Equal(1, Candidates()[scene.mallet.GetComponent<OVRGrabbable>()]);
         Assert.Equal(scene.customGrip, scene.hand.GetComponentInParent<OvrAvatar>().LeftHandCustomPose);
         OVRInput.Release(OVRInput.Button.PrimaryHandTrigger, left);
         scene.Play(1);
         Assert.Null(scene.glove.selected);
         Assert.Null(scene.glove.inHand);
+        Touch(scene.malletCollider, "OnTriggerExit");
+        Assert.False(Candidates().ContainsKey(scene.mallet.GetComponent<OVRGrabbable>()));
     }
 
     [Fact]

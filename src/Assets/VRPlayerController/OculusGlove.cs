@@ -251,8 +251,8 @@ namespace VRPlayerController
             if (selected != null && selected.GetComponent<OVRGrabbable>() && m_grabbedObj != selected)
             {
                 int refCount = 0;
-                m_grabCandidates.TryGetValue(selected.GetComponent<OVRGrabbable>(), out refCount);
-                m_grabCandidates[selected.GetComponent<OVRGrabbable>()] = refCount + 1;
+                if (!m_grabCandidates.TryGetValue(selected.GetComponent<OVRGrabbable>(), out refCount))
+                    m_grabCandidates[selected.GetComponent<OVRGrabbable>()] = refCount + 1;
 
                 inHand = selected.gameObject;
                 GrabBegin();
