@@ -49,11 +49,6 @@ namespace UnityEngine
             PlayerLoop.gameObjects.Add(this);
         }
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
-
         public T GetComponent<T>()
         {
             return components.OfType<T>().FirstOrDefault();

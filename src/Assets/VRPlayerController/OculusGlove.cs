@@ -254,7 +254,7 @@ namespace VRPlayerController
                 if (!m_grabCandidates.TryGetValue(selected.GetComponent<OVRGrabbable>(), out refCount))
                     m_grabCandidates[selected.GetComponent<OVRGrabbable>()] = refCount + 1;
 
-                inHand = selected.gameObject;
+                inHand = selected;
                 GrabBegin();
             }
         }
